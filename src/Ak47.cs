@@ -14,6 +14,8 @@ public class Ak47 : Guns
         reloadSpeed = 2f;
         bullets = 30;
         damage = 45;
+        currentReloadSpeed = reloadSpeed;
+        currentBullets = bullets;
     }
 
     // Update is called once per frame

@@ -27,8 +27,8 @@ public class Guns : MonoBehaviour
         reloadSpeed = 3.5f;
         bullets = 15;
         damage = 10;
-        // Subclass constructors run after this one, so a subclass that changes reloadSpeed without
-        // resetting these values keeps this base magazine and reload time.
+        // Subclass constructors run after this one, so a subclass that changes these values sets
+        // the two below again.
         currentReloadSpeed = reloadSpeed;
         currentBullets = bullets;
     }
@@ -52,11 +52,9 @@ public class Guns : MonoBehaviour
         if (currentBullets != 0 && currentFireRate <= 0)
         {
             FindObjectOfType<AudioManager>().Play(gunSound);
-            Instantiate(bulletPrefab, shootPoint.position, shootPoint.rotation);
-            // Writes damage to the prefab asset, not the spawned copy, so it applies to bullets
-            // created after this call.
             bulletInfo = bulletPrefab.GetComponent<Bullet>();
             bulletInfo.damage = damage;
+            Instantiate(bulletPrefab, shootPoint.position, shootPoint.rotation);
             currentBullets -= 1;
             currentFireRate = fireRate;
         }

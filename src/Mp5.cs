@@ -14,6 +14,8 @@ public class Mp5 : Guns
         reloadSpeed = 2.5f;
         bullets = 25;
         damage  = 30;
+        currentReloadSpeed = reloadSpeed;
+        currentBullets = bullets;
     }
 
     // Update is called once per frame

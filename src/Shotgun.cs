@@ -15,6 +15,8 @@ public class Shotgun : Guns
         reloadSpeed = 5f;
         bullets = 8;
         damage = 70;
+        currentReloadSpeed = reloadSpeed;
+        currentBullets = bullets;
     }
 
     // Update is called once per frame
@@ -56,22 +58,20 @@ public class Shotgun : Guns
         if (currentBullets != 0 && currentFireRate <= 0)
         {
             FindObjectOfType<AudioManager>().Play("ShotgunShot");
+            bulletInfo = bulletPrefab.GetComponent<Bullet>();
+            bulletInfo.damage = damage;
             // Needs at least three entries in shootPoints, or the loop throws.
             for (int i = 0; i < 3; i++)
             {
                 Instantiate(bulletPrefab, shootPoints[i].position, shootPoints[i].rotation);
             }
-            // Set after spawning, so this shot's pellets use whatever damage was on the prefab
-            // before.
-            bulletInfo = bulletPrefab.GetComponent<Bullet>();
-            bulletInfo.damage = damage;
             currentBullets -= 1;
             currentFireRate = fireRate;
         }
-        // With no reloadSound throttle, the empty click plays every frame the trigger is held.
-        if (currentBullets == 0)
+        if (currentBullets == 0 && reloadSound <= 0)
         {
             FindObjectOfType<AudioManager>().Play("EmptyMagazine");
+            reloadSound = 0.15f;
         }
     }
 }
