@@ -24,9 +24,9 @@ while (!Engine.quit && (line = Console.ReadLine()) != null)
         else if (command == "release") Engine.Release(key);
         else Engine.Press(key);
     }
-    else if (command == "click" && Handler()?.GetType().GetMethod(argument ?? "", Type.EmptyTypes) is { } button)
+    else if (command == "click" && Handler() is { } handler && handler.GetType().GetMethod(argument ?? "", Type.EmptyTypes) is { } button)
     {
-        button.Invoke(Handler(), null);
+        button.Invoke(handler, null);
     }
     else if (command == "volume" && float.TryParse(argument, NumberStyles.Float, CultureInfo.InvariantCulture, out var volume)
         && UnityEngine.Object.FindObjectOfType<Options>() is Options options && options)

@@ -20,8 +20,7 @@ public class GunFaults : Play
         Run(0.1f);
         Assert.Equal("Ammo: 8", ammo.text);
 
-        Engine.Hold(KeyCode.Mouse0);
-        while (shotgun.currentBullets > 0) Engine.Step(1 / 60f);
+        FireUntilEmpty(shotgun);
         Engine.Release(KeyCode.Mouse0);
         Run(4.9f);
         Assert.Equal(0, shotgun.currentBullets);
@@ -49,8 +48,7 @@ public class GunFaults : Play
     public void AnEmptyShotgunClicksOnceEvery0_15Seconds()
     {
         var shotgun = Arm<Shotgun>(Game());
-        Engine.Hold(KeyCode.Mouse0);
-        while (shotgun.currentBullets > 0) Engine.Step(1 / 60f);
+        FireUntilEmpty(shotgun);
         Engine.played.Clear();
         Run(0.6f);
         Assert.InRange(Played("EmptyMagazine"), 3, 4);

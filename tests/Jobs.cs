@@ -90,7 +90,7 @@ public class Jobs : Play
         Run(0.1f);
         Assert.Equal("Ammo: 13", ammo.text);
         Assert.Equal(2, Played("PistolShot"));
-        while (pistol.currentBullets > 0) Engine.Step(1 / 60f);
+        FireUntilEmpty(pistol);
         Run(0.1f);
         Engine.Release(KeyCode.Mouse0);
         Assert.Equal("Reloading...", ammo.text);

@@ -62,5 +62,12 @@ public abstract class Play
         return waves.weapons.Select(g => g.GetComponent<T>()).First(g => g != null);
     }
 
+    /// <summary>Holds the trigger until the gun's magazine is empty; the trigger stays held.</summary>
+    protected static void FireUntilEmpty(Guns gun)
+    {
+        Engine.Hold(KeyCode.Mouse0);
+        while (gun.currentBullets > 0) Engine.Step(1 / 60f);
+    }
+
     protected static Transform Player => Find<PlayerMovement>().transform;
 }
