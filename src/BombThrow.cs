@@ -25,8 +25,8 @@ public class BombThrow : MonoBehaviour
         rigidBody.AddForce(transform.right * throwForce, ForceMode2D.Impulse);
     }
 
-    // Update is called once per frame
-    void Update()
+    // Counts on the physics clock: the step that runs the timer out damages, the next one explodes.
+    void FixedUpdate()
     {
         if (currentTime > 0)
         {
@@ -55,8 +55,9 @@ public class BombThrow : MonoBehaviour
     {
         FindObjectOfType<AudioManager>().Play("BombExplosion");
         Instantiate(explosion, transform.position, Quaternion.identity);
-        // Destroyed on the same frame as the timer expiry, so OnTriggerStay2D gets at most a
-        // single step to apply damage.
+        // Leaves the physics at once, so OnTriggerStay2D gets exactly one step to apply damage,
+        // however many steps the frame holds.
+        gameObject.SetActive(false);
         Destroy(gameObject);
     }
 

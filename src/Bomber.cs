@@ -60,15 +60,15 @@ public class Bomber : Enemies
         // inspector.
         if (timeToExplode <= 0)
         {
-            FindObjectOfType<AudioManager>().Play("BombExplosion");
             explode = true;
             // The short delay keeps the object alive long enough for OnTriggerStay2D to see
             // explode == true.
             Destroy(gameObject, 0.03f);
-            // The guard keeps the explosion effect to one, since this block can run again before
-            // the destroy happens.
+            // The guard keeps the explosion sound and effect to one, since this block can run again
+            // before the destroy happens.
             if (hasExploded == false)
             {
+                FindObjectOfType<AudioManager>().Play("BombExplosion");
                 Instantiate(explosion, transform.position, Quaternion.identity);
                 hasExploded = true;
             }

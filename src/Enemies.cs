@@ -72,6 +72,8 @@ public class Enemies : MonoBehaviour
 
     public virtual void takeDamage(int damage)
     {
+        // A killed enemy lives on until the end of the frame; later hits in that frame count for nothing.
+        if (health <= 0) return;
         FindObjectOfType<AudioManager>().Play("EnemyHit");
         // Feedback and sound play even on the killing hit, right before the object is destroyed.
         StartCoroutine(damageFeedback());

@@ -52,9 +52,8 @@ public class Guns : MonoBehaviour
         if (currentBullets != 0 && currentFireRate <= 0)
         {
             FindObjectOfType<AudioManager>().Play(gunSound);
-            bulletInfo = bulletPrefab.GetComponent<Bullet>();
+            bulletInfo = Instantiate(bulletPrefab, shootPoint.position, shootPoint.rotation).GetComponent<Bullet>();
             bulletInfo.damage = damage;
-            Instantiate(bulletPrefab, shootPoint.position, shootPoint.rotation);
             currentBullets -= 1;
             currentFireRate = fireRate;
         }

@@ -13,17 +13,17 @@ public class Options : MonoBehaviour
 
     private void Awake()
     {
-        // With no saved value this returns 0, and Log10(0) is negative infinity, which the mixer
-        // receives as-is.
-        startVolume = PlayerPrefs.GetFloat("Music");
-        audioMixer.SetFloat("volume", Mathf.Log10(startVolume) * 20);
+        // With no saved value the music starts at full volume.
+        startVolume = PlayerPrefs.GetFloat("Music", 1f);
+        audioMixer.SetFloat("volume", Mathf.Log10(Mathf.Max(startVolume, 0.0001f)) * 20);
         slider.value = startVolume;
     }
 
     public void SetVolume(float volume)
     {
         PlayerPrefs.SetFloat("Music", volume);
-        // Converts a linear slider value to decibels, e.g. 0.1 gives -20 dB and 1 gives 0 dB.
-        audioMixer.SetFloat("volume", Mathf.Log10(volume) * 20);
+        // Converts a linear slider value to decibels, e.g. 0.1 gives -20 dB and 1 gives 0 dB; zero
+        // gives the mixer's floor of -80 dB, as Log10(0) would be negative infinity.
+        audioMixer.SetFloat("volume", Mathf.Log10(Mathf.Max(volume, 0.0001f)) * 20);
     }
 }

@@ -52,9 +52,11 @@ public class PlayerHealth : MonoBehaviour
         FindObjectOfType<AudioManager>().Play("PlayerHurt");
         StartCoroutine(Invincibility());
         StartCoroutine(Flashing());
-        // Empties the heart for the current health before subtracting; health 0 or a damage value
-        // above 1 leaves hearts out of sync, and index -1 throws.
-        healthSprites[health - 1].sprite = emptyHearth;
+        // Empties one heart for each point lost, down from the current health.
+        for (int i = health - 1; i >= 0 && i >= health - damage; i--)
+        {
+            healthSprites[i].sprite = emptyHearth;
+        }
         health -= damage;
         if (health <= 0)
         {

@@ -50,9 +50,8 @@ public class PlayerMovement : MonoBehaviour
 
     private void FixedUpdate()
     {
-        // Diagonal input is not normalized, so diagonal speed is about 1.41 times the straight
-        // speed.
-        rigidBody.MovePosition(rigidBody.position + movement * movementSpeed * Time.fixedDeltaTime);
+        // Normalized, so a diagonal is no faster than a straight line.
+        rigidBody.MovePosition(rigidBody.position + movement.normalized * movementSpeed * Time.fixedDeltaTime);
     }
 
 }

@@ -58,12 +58,11 @@ public class Shotgun : Guns
         if (currentBullets != 0 && currentFireRate <= 0)
         {
             FindObjectOfType<AudioManager>().Play("ShotgunShot");
-            bulletInfo = bulletPrefab.GetComponent<Bullet>();
-            bulletInfo.damage = damage;
             // Needs at least three entries in shootPoints, or the loop throws.
             for (int i = 0; i < 3; i++)
             {
-                Instantiate(bulletPrefab, shootPoints[i].position, shootPoints[i].rotation);
+                bulletInfo = Instantiate(bulletPrefab, shootPoints[i].position, shootPoints[i].rotation).GetComponent<Bullet>();
+                bulletInfo.damage = damage;
             }
             currentBullets -= 1;
             currentFireRate = fireRate;

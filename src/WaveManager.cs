@@ -124,8 +124,11 @@ public class WaveManager : MonoBehaviour
 			ak47 = false;
 			shotgun = false;
 		}
-		// Example: with 5 waves, after index 3 comes 4, and after index 4 comes 1.
-		nextWave++; //Go to the next wave
+		else
+		{
+			// Example: with 5 waves, after index 3 comes 4, and after index 4 comes 0.
+			nextWave++; //Go to the next wave
+		}
 	}
 
 	//Allow a bit of leeway before checking if the enemies are dead

@@ -32,6 +32,8 @@ public class GunFaults : Play
     public void EveryBulletCarriesTheDamageOfTheGunThatFiredIt()
     {
         var waves = Game();
+        var template = waves.weapons[0].GetComponent<Guns>().bulletPrefab.GetComponent<Bullet>();
+        int templateDamage = template.damage;
         foreach (var gun in waves.weapons.Select(g => g.GetComponent<Guns>()))
         {
             gun.gameObject.SetActive(true);
@@ -42,6 +44,7 @@ public class GunFaults : Play
             gun.gameObject.SetActive(false);
             Run(3.6f);
         }
+        Assert.Equal(templateDamage, template.damage);
     }
 
     [Fact]

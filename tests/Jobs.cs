@@ -54,6 +54,15 @@ public class Jobs : Play
         Scenes.mixer.GetFloat("volume", out volume);
         Assert.Equal(-20, volume, 3);
         Assert.Equal(0.1f, Find<Options>().slider.value);
+        Find<Options>().slider.value = 0;
+        Scenes.mixer.GetFloat("volume", out volume);
+        Assert.Equal(-80, volume, 3);
+
+        // A first launch, with no saved volume, plays the music at full volume.
+        ((System.Collections.IDictionary)typeof(PlayerPrefs).GetField("values", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null)).Remove("Music");
+        Load("Menu");
+        Scenes.mixer.GetFloat("volume", out volume);
+        Assert.Equal(0, volume, 3);
     }
 
     [Fact]
@@ -65,8 +74,8 @@ public class Jobs : Play
         Run(0.5f);
         Engine.Release(KeyCode.D);
         Engine.Release(KeyCode.W);
-        Assert.InRange(Player.position.x, 2, 2.6f);
-        Assert.InRange(Player.position.y, 2, 2.6f);
+        Assert.InRange(Player.position.x, 1.6f, 1.9f);
+        Assert.InRange(Player.position.y, 1.6f, 1.9f);
         Assert.Equal(Player.position.y + 1, Find<PlayerMovement>().reloadBar.transform.position.y, 3);
 
         Engine.Hold(KeyCode.A);
@@ -149,6 +158,13 @@ public class Jobs : Play
         Assert.Equal(50, near.health);
         Assert.Equal(150, far.health);
         Assert.Equal(1, Played("BombExplosion"));
+
+        // At 20 frames a second, several physics steps share a frame: still one hit.
+        Game();
+        near = Spawn<Walker>(0, 7, 0);
+        Press(KeyCode.Q);
+        for (int frame = 0; frame < 40; frame++) Engine.Step(1 / 20f);
+        Assert.Equal(50, near.health);
     }
 
     [Fact]
@@ -210,6 +226,14 @@ public class Jobs : Play
         Assert.False(bomber);
         Assert.True(Find<PlayerHealth>().health < 3);
         Assert.True(Played("BombExplosion") > 0);
+
+        // A bomber's touch costs two hearts, and both show empty.
+        Game();
+        Spawn<Bomber>(3, 0.5f, 0);
+        Run(0.1f);
+        var health = Find<PlayerHealth>();
+        Assert.Equal(1, health.health);
+        Assert.Equal(new[] { health.fullHearth, health.emptyHearth, health.emptyHearth }, health.healthSprites.Select(h => h.sprite));
     }
 
     [Fact]
@@ -318,7 +342,7 @@ public class Jobs : Play
             last = waves.nextWave;
             ClearWave(waves);
         }
-        Assert.Equal(1, waves.nextWave);
+        Assert.Equal(0, waves.nextWave);
         Run(6);
         Assert.True(waves.weapons[0].activeSelf && !waves.weapons[3].activeSelf);
     }

@@ -21,6 +21,8 @@ namespace UnityEngine
             return length <= maxDistanceDelta || length == 0 ? target : current + d * (maxDistanceDelta / length);
         }
 
+        public Vector2 normalized => sqrMagnitude == 0 ? this : this * (1 / MathF.Sqrt(sqrMagnitude));
+
         public static Vector2 operator +(Vector2 a, Vector2 b) => new Vector2(a.x + b.x, a.y + b.y);
         public static Vector2 operator -(Vector2 a, Vector2 b) => new Vector2(a.x - b.x, a.y - b.y);
         public static Vector2 operator *(Vector2 a, float d) => new Vector2(a.x * d, a.y * d);
@@ -93,6 +95,8 @@ namespace UnityEngine
         public static float Clamp(float value, float min, float max) => value < min ? min : value > max ? max : value;
 
         public static float Log10(float f) => MathF.Log10(f);
+
+        public static float Max(float a, float b) => MathF.Max(a, b);
     }
 
     public static class Random
