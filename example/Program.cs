@@ -1,4 +1,4 @@
-// The start: loads "Intro" on the engine stand-in, then plays the game from commands typed one a line.
+// The host program: loads "Intro" on the engine stand-in, then plays the game from commands typed one a line.
 using System;
 using System.Globalization;
 using System.Linq;

@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>The rules the guns rest on, where the three slips of their issue hid.</summary>
+/// <summary>The rules the guns rest on: each gun's own magazine and reload, the damage its bullets carry, the empty click.</summary>
 public class GunFaults : Play
 {
     [Fact]

@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>One test for each job in shared/JOBS.md, in its order.</summary>
+/// <summary>One test for each part of the game a player meets, in the order of play.</summary>
 public class Jobs : Play
 {
     [Fact]

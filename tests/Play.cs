@@ -7,7 +7,7 @@ using Object = UnityEngine.Object;
 // The engine stand-in is one static world, so the tests take turns.
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-/// <summary>Loads the start's own scenes and drives them through input and frames.</summary>
+/// <summary>Loads the host program's own scenes and drives them through input and frames.</summary>
 public abstract class Play
 {
     static Play() => Scenes.Register();
